@@ -43,7 +43,7 @@ namespace AppServer
 				if(store == null)
 				{
 					store = new DataSet("Data");
-					store.ReadXml(File.Exists(DataFile) ? DataFile : Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "SeedData.xml"));
+					store.ReadXml(File.Exists(DataFile) ? DataFile : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedData.xml"));
 				}
 				return store;
 			}

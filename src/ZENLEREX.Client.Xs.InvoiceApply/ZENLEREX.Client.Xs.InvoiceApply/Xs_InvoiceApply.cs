@@ -665,7 +665,6 @@ namespace ZENLEREX.Client.Xs
 					this.UptateInputControlStateData();
 					break;
 				case("UpdateButton"):		//修改
-					this.OperationState = OperationStateEnumObj.EditState;
 					this.UpdateButtonOperation();
 					break;
 				case("QuitButton"):			//取消

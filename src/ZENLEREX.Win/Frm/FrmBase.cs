@@ -28,6 +28,12 @@ namespace ZENLEREX.Win.Frm
 			this.InputPanel.Dock = DockStyle.Top;
 			this.InputPanel.AutoSize = true;
 			this.KeyPreview = true;
+			// Mono 的 SendKeys 送不出 {F1}，“帮助”按钮（Tag 为 SysHelpButton）在此直接显示帮助
+			this.toolBarBase.ButtonClick += delegate(object sender, ToolBarButtonClickEventArgs e)
+			{
+				if("SysHelpButton".Equals(e.Button.Tag))
+					this.ShowHelp();
+			};
 			this.Controls.Add(this.InputPanel);
 			this.Controls.Add(this.toolBarBase);
 		}
@@ -101,20 +107,23 @@ namespace ZENLEREX.Win.Frm
 			return true;
 		}
 
-		/// <summary>
-		/// F1：由工具条按钮及其提示生成的帮助
-		/// </summary>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			if(e.KeyCode == Keys.F1)
-			{
-				string Help = "";
-				foreach(ToolBarButton Button in this.toolBarBase.Buttons)
-					if(Button.Text != "")
-						Help += Button.Text + "：" + (Button.ToolTipText == "" ? Button.Text : Button.ToolTipText) + "\n";
-				MessageWindow.Show(Help, this.Title + " 帮助", MessageBoxButtons.OK, MessageBoxIcon.Information);
-			}
+				this.ShowHelp();
 			base.OnKeyDown(e);
+		}
+
+		/// <summary>
+		/// 由工具条按钮及其提示生成的帮助
+		/// </summary>
+		private void ShowHelp()
+		{
+			string Help = "";
+			foreach(ToolBarButton Button in this.toolBarBase.Buttons)
+				if(Button.Text != "")
+					Help += Button.Text + "：" + (Button.ToolTipText == "" ? Button.Text : Button.ToolTipText) + "\n";
+			MessageWindow.Show(Help, this.Title + " 帮助", MessageBoxButtons.OK, MessageBoxIcon.Information);
 		}
 	}
 }

@@ -5,7 +5,7 @@ using ZENLEREX.Win.Common;
 namespace ZENLEREX.Win.UserControl
 {
 	/// <summary>
-	/// 公司列表；Text 与 SelectedValue 是选中公司的代码
+	/// 公司列表；Text 与 SelectedValue 是选中公司的代码，非必填时第一项为空
 	/// </summary>
 	public class InputComboBox : System.Windows.Forms.UserControl
 	{
@@ -25,6 +25,8 @@ namespace ZENLEREX.Win.UserControl
 			DataSet ReturnSet;
 			CommonFunction.ServerOperation("Company_Query", null, out ReturnSet);
 			this.companies = ReturnSet.Tables[0];
+			if(!Style.Required)
+				this.companies.Rows.InsertAt(this.companies.NewRow(), 0);
 			foreach(DataRow Row in this.companies.Rows)
 				this.comboBox.Items.Add(Row[1]);
 			this.Controls.Add(this.label);
