@@ -20,6 +20,10 @@ namespace ZENLEREX.Client.Xs.Tests
 		private static Queue<Action<Form>> handlers = new Queue<Action<Form>>();
 		private static HashSet<Form> seen = new HashSet<Form>();
 		private static Timer timer;
+		/// <summary>
+		/// 模态窗体处理中失败的断言，由其外层的 Click、Key 抛出
+		/// </summary>
+		private static Exception failure;
 		public static List<string> Messages = new List<string>();
 
 		/// <summary>
@@ -32,6 +36,7 @@ namespace ZENLEREX.Client.Xs.Tests
 			StaticVariable.OperationUserName = User == "001" ? "张三" : "李四";
 			handlers.Clear();
 			Messages.Clear();
+			failure = null;
 			foreach(Form Form in Application.OpenForms.Cast<Form>().ToArray())
 				Form.Dispose();
 			if(timer != null)
@@ -44,7 +49,18 @@ namespace ZENLEREX.Client.Xs.Tests
 					if(Form.Modal && Form.Visible && seen.Add(Form))
 					{
 						Action<Form> Handler = handlers.Count > 0 ? handlers.Dequeue() : Close(DialogResult.OK);
-						Form.BeginInvoke(Handler, Form);
+						Form.BeginInvoke((MethodInvoker)delegate
+						{
+							try
+							{
+								Handler(Form);
+							}
+							catch(Exception Exception)
+							{
+								failure = failure ?? Exception;
+								Form.Close();
+							}
+						});
 					}
 			};
 			timer.Start();
@@ -81,6 +97,10 @@ namespace ZENLEREX.Client.Xs.Tests
 		private static void Call(object Owner, Type Type, string Method, object Argument)
 		{
 			Type.GetMethod(Method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Owner, new object[] { Argument });
+			Exception Failure = failure;
+			failure = null;
+			if(Failure != null)
+				throw Failure;
 		}
 
 		/// <summary>
@@ -148,14 +168,8 @@ namespace ZENLEREX.Client.Xs.Tests
 				((ZENLEREX.Win.UserControl.GridInput)Field(List, "gridQuery1")).Row = Row;
 			Next(delegate(Form Form)
 			{
-				try
-				{
-					Body((Xs_InvoiceApply)Form);
-				}
-				finally
-				{
-					Form.Close();
-				}
+				Body((Xs_InvoiceApply)Form);
+				Form.Close();
 			});
 			Click(List, Tag);
 		}
