@@ -52,6 +52,8 @@ namespace C1.Win.C1FlexGrid
 			this.View.AllowUserToAddRows = false;
 			this.View.AllowUserToDeleteRows = false;
 			this.View.DoubleClick += delegate(object s, EventArgs e) { this.OnDoubleClick(e); };
+			// 没有窗口管理器时，模态窗口关闭后焦点不会回来：点击表格即取回焦点
+			this.View.MouseDown += delegate(object s, MouseEventArgs e) { this.View.Focus(); };
 			this.View.CellEndEdit += delegate(object s, DataGridViewCellEventArgs e)
 			{
 				if(this.AfterEdit != null)

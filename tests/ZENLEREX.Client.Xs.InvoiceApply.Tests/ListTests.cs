@@ -70,7 +70,7 @@ namespace ZENLEREX.Client.Xs.Tests
 				Form.Controls.Find("BillDate <=", true)[0].Text = "2026-13-45";
 				Ui.Press(Form, "OkButton");
 				Assert.True(Form.Visible);
-				Form.Close();
+				Ui.Key(Form, Keys.Escape);
 			});
 			Ui.Click(List, "QueryButton");
 			Assert.Equal(new[] { "单据日期到不是有效的日期！" }, Ui.Messages);

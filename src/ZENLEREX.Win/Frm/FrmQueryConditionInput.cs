@@ -27,6 +27,16 @@ namespace ZENLEREX.Win.Frm
 			base.OnLoad(e);
 		}
 
+		/// <summary>
+		/// Esc：不确定就关闭
+		/// </summary>
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			if(e.KeyCode == Keys.Escape)
+				this.Close();
+			base.OnKeyDown(e);
+		}
+
 		public string InputControlsStylesCode
 		{
 			set { this.CreateInputControls(value, null); }
