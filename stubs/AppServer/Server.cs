@@ -108,8 +108,9 @@ namespace AppServer
 						One(main, filter)[cond.Rows[i]["Name"].ToString()] = cond.Rows[i]["Value"];
 					break;
 				case "AbandonCheck":
-					One(main, filter)["Checker"] = "";
-					One(main, filter)["CheckDate"] = "";
+					DataRow checkedBill = One(main, filter);
+					checkedBill["Checker"] = "";
+					checkedBill["CheckDate"] = "";
 					break;
 				case "Security":
 					DataRow[] op = Store.Tables["Operator"].Select("OperatorCode = '" + Param(cond, "OperatorCode") + "'");

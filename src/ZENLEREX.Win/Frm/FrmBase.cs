@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Windows.Forms;
 using ZENLEREX.Win.Common;
 using ZENLEREX.Win.UserControl;
@@ -78,6 +79,21 @@ namespace ZENLEREX.Win.Frm
 		{
 			foreach(Control Input in this.InputControls)
 				Input.Text = ((InputStyle)Input.Tag).DefaultValue;
+		}
+
+		/// <summary>
+		/// 按过滤条件调用服务器查询，结果表名为 TableName；失败时提示并返回 null
+		/// </summary>
+		protected DataTable ServerQuery(string ObjectCode, string Filter, string TableName)
+		{
+			DataSet ReturnSet;
+			if(!CommonFunction.ServerOperation(ObjectCode, CommonFunction.ConditionData(CommonFunction.ConditionTable("Filter", Filter)), out ReturnSet))
+			{
+				MessageWindow.Show(ReturnSet.Tables["Exception"].Rows[0]["Message"].ToString(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				return null;
+			}
+			ReturnSet.Tables[0].TableName = TableName;
+			return ReturnSet.Tables[0];
 		}
 
 		/// <summary>

@@ -60,16 +60,11 @@ namespace ZENLEREX.Win.Frm
 		private void QueryButton_Click(object sender, EventArgs e)
 		{
 			string Condition;
-			DataSet ReturnSet;
 			if(!this.CreateCondition(out Condition))
 				return;
-			if(!CommonFunction.ServerOperation(this.ServerQueryOperationObjectCode, CommonFunction.ConditionData(CommonFunction.ConditionTable("Filter", Condition)), out ReturnSet))
-			{
-				MessageWindow.Show(ReturnSet.Tables["Exception"].Rows[0]["Message"].ToString(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
-				return;
-			}
-			ReturnSet.Tables[0].TableName = this.QueryReturnTableName;
-			this.grid.GridDataSource = ReturnSet.Tables[0];
+			DataTable ReturnTable = this.ServerQuery(this.ServerQueryOperationObjectCode, Condition, this.QueryReturnTableName);
+			if(ReturnTable != null)
+				this.grid.GridDataSource = ReturnTable;
 		}
 
 		private void SelectAll(bool Selected)

@@ -50,15 +50,11 @@ namespace ZENLEREX.Win.Frm
 		/// </summary>
 		public void QueryOperation()
 		{
-			DataSet ReturnSet;
-			if(!CommonFunction.ServerOperation(this.ServerQueryOperationObjectCode, CommonFunction.ConditionData(CommonFunction.ConditionTable("Filter", this.QueryCondition)), out ReturnSet))
-			{
-				MessageWindow.Show(ReturnSet.Tables["Exception"].Rows[0]["Message"].ToString(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+			DataTable ReturnTable = this.ServerQuery(this.ServerQueryOperationObjectCode, this.QueryCondition, this.QueryReturnTableName);
+			if(ReturnTable == null)
 				return;
-			}
-			this.QueryReturnTable = ReturnSet.Tables[0];
-			this.QueryReturnTable.TableName = this.QueryReturnTableName;
-			this.gridQuery1.GridDataSource = this.QueryReturnTable;
+			this.QueryReturnTable = ReturnTable;
+			this.gridQuery1.GridDataSource = ReturnTable;
 		}
 
 		/// <summary>
