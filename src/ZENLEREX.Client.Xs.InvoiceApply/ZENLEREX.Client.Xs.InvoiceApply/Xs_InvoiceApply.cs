@@ -893,9 +893,11 @@ namespace ZENLEREX.Client.Xs
 			decimal dFirstMoney=0;
 			decimal dSecondMoney=0;
 
-			dSumQuantity=decimal.Parse(_SumQuantity.Text.Trim());
+			if(_SumQuantity.Text.Trim()!="")
+				dSumQuantity=decimal.Parse(_SumQuantity.Text.Trim());
 			
-			dSumMoney=CommonFunction.MoneyDeci(decimal.Parse(_SumMoney.Text.Trim()));
+			if(_SumMoney.Text.Trim()!="")
+				dSumMoney=CommonFunction.MoneyDeci(decimal.Parse(_SumMoney.Text.Trim()));
 
 
 			if(dStandPrice==0)
