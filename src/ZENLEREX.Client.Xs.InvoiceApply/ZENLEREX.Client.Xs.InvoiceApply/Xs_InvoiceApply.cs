@@ -287,7 +287,7 @@ namespace ZENLEREX.Client.Xs
 		{
 			switch(this.OperationState)
 			{
-				case(0):
+				case(OperationStateEnumObj.NewState):
 					this.AddButton.Enabled=false;
 					this.UpdateButton.Enabled=false;
 					this.DelButton.Enabled=false;
@@ -301,7 +301,7 @@ namespace ZENLEREX.Client.Xs
 					this.AbandonCheckButton.Enabled=false;
 					this.ReferButton.Enabled=true;
 					break;
-				case(1):
+				case(OperationStateEnumObj.EditState):
 					this.AddButton.Enabled=false;
 					this.UpdateButton.Enabled=false;
 					this.DelButton.Enabled=false;
@@ -315,7 +315,7 @@ namespace ZENLEREX.Client.Xs
 					this.AbandonCheckButton.Enabled=false;
 					this.ReferButton.Enabled=true;
 					break;
-				case(2):
+				case(OperationStateEnumObj.ReadState):
 					this.AddButton.Enabled=true;
 					this.UpdateButton.Enabled=true;
 					this.DelButton.Enabled=true;
@@ -395,7 +395,7 @@ namespace ZENLEREX.Client.Xs
 			
 			switch(this.OperationState)
 			{
-				case(0):
+				case(OperationStateEnumObj.NewState):
 					if(this.SaveOperation(this.ServerInsertOperationObjectCode,SaveDataSet,out MessageSet))
 					{
 						this.OperationState=OperationStateEnumObj.ReadState;
@@ -405,7 +405,7 @@ namespace ZENLEREX.Client.Xs
                         MessageWindow.Show(MessageSet.Tables[0].Rows[0]["Message"].ToString(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
 					}
 					break;
-				case(1):
+				case(OperationStateEnumObj.EditState):
 					if(this.SaveOperation(this.ServerUpdateOperationObjectCode,SaveDataSet,out MessageSet))
 					{
 						this.OperationState=OperationStateEnumObj.ReadState;

@@ -6,6 +6,7 @@ namespace ZENLEREX.Client.Xs
 	using System.Drawing;
 	using System.Windows.Forms;
 	using System.Resources;
+	using ZENLEREX.Win.Common;
 
 	/// <summary>
 	/// Xs_InvoiceApplyList 列表界面的摘要说明。
@@ -191,7 +192,7 @@ namespace ZENLEREX.Client.Xs
 			Xs_InvoiceApply Xs_InvoiceApplyOperation = new Xs_InvoiceApply();
 			Xs_InvoiceApplyOperation.QueryCondition = this.BrowseRowQueryCondition;
 			Xs_InvoiceApplyOperation.QueryData = this.QueryReturnTable;
-			Xs_InvoiceApplyOperation.OperationState = 0;
+			Xs_InvoiceApplyOperation.OperationState = OperationStateEnumObj.NewState;
 			if(this.MdiParent != null)
 			{
 				Xs_InvoiceApplyOperation.MdiParent = this.MdiParent;
@@ -274,7 +275,7 @@ namespace ZENLEREX.Client.Xs
 		}
 		private void gridBaseSetQuery_DoubleClick(object sender, System.EventArgs e)
 		{
-			this.BrowseRowOperation(2,false);
+			this.BrowseRowOperation(OperationStateEnumObj.ReadState,false);
 		
 		}
 		private void BaseSettoolBar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
@@ -289,7 +290,7 @@ namespace ZENLEREX.Client.Xs
 			{
 				case "CopyButton":
 					//“复制”操作
-					this.BrowseRowOperation(0,true);
+					this.BrowseRowOperation(OperationStateEnumObj.NewState,true);
 					break;
 				case "AddButton":
 					//“增加”操作
@@ -297,7 +298,7 @@ namespace ZENLEREX.Client.Xs
 					break;
 				case "BrowseButton":
 					//“浏览或编辑”操作
-					this.BrowseRowOperation(2,false);
+					this.BrowseRowOperation(OperationStateEnumObj.ReadState,false);
 					break;
 				case "RefreshButton":
 					//“刷新”操作
@@ -349,7 +350,7 @@ namespace ZENLEREX.Client.Xs
 						{
 							if(!this.SecurityOperation(sender,this.CopyButton.Tag.ToString()))
 								return;
-							this.BrowseRowOperation(0,true);
+							this.BrowseRowOperation(OperationStateEnumObj.NewState,true);
 						}
 					}
 					break;
