@@ -778,7 +778,6 @@ namespace ZENLEREX.Client.Xs
 
 		private void Xs_InvoiceApply_InputGridCellEditChange(object sender, ZENLEREX.Win.UserControl.GridInput.RowChangeEventArgs e)
 		{
-			ZENLEREX.Win.UserControl.GridInput _GridInput=(ZENLEREX.Win.UserControl.GridInput)sender;
 		}
 		/// <summary>
 		/// 键盘事件自动应用程序主窗体
@@ -944,12 +943,11 @@ namespace ZENLEREX.Client.Xs
 						ZENLEREX.Win.UserControl.MyInputText _FirstMoney=(ZENLEREX.Win.UserControl.MyInputText)this.FindControl("FirstMoney");
 						ZENLEREX.Win.UserControl.MyInputText _FirstPrice=(ZENLEREX.Win.UserControl.MyInputText)this.FindControl("FirstPrice");
 						ZENLEREX.Win.UserControl.MyInputText _SecondMoney=(ZENLEREX.Win.UserControl.MyInputText)this.FindControl("SecondMoney");
-						ZENLEREX.Win.UserControl.MyInputText _control=(ZENLEREX.Win.UserControl.MyInputText)this.FindControl("SecondMoney");
 
 						_FirstMoney.Text=dFirstMoney.ToString();
 						_FirstPrice.Text=dFirstPrice.ToString();
 						_SecondMoney.Text=dSecondMoney.ToString();
-						_control.Enabled=false;
+						_SecondMoney.Enabled=false;
 					}
 					else
 					{
@@ -961,12 +959,11 @@ namespace ZENLEREX.Client.Xs
 						ZENLEREX.Win.UserControl.MyInputText _FirstMoney=(ZENLEREX.Win.UserControl.MyInputText)this.FindControl("FirstMoney");
 						ZENLEREX.Win.UserControl.MyInputText _FirstPrice=(ZENLEREX.Win.UserControl.MyInputText)this.FindControl("FirstPrice");
 						ZENLEREX.Win.UserControl.MyInputText _SecondMoney=(ZENLEREX.Win.UserControl.MyInputText)this.FindControl("SecondMoney");
-						ZENLEREX.Win.UserControl.MyInputText _control=(ZENLEREX.Win.UserControl.MyInputText)this.FindControl("SecondMoney");
 
 						_FirstMoney.Text=dFirstMoney.ToString();
 						_FirstPrice.Text=dFirstPrice.ToString();
 						_SecondMoney.Text=dSecondMoney.ToString();
-						_control.Enabled=true;
+						_SecondMoney.Enabled=true;
 					}
 					
 				}
@@ -1089,8 +1086,8 @@ namespace ZENLEREX.Client.Xs
 			_SumQuantity.Text = sumquantity.ToString();
 			_SumMoney.Text = summoney.ToString();
 
-			if(((ZENLEREX.Win.UserControl.MyInputText)this.FindControl("ChinaPrice")).Text.Trim()!="")
-				dStandPrice=decimal.Parse(((ZENLEREX.Win.UserControl.MyInputText)this.FindControl("ChinaPrice")).Text.Trim());
+			if(this.FindControl("ChinaPrice").Text.Trim()!="")
+				dStandPrice=decimal.Parse(this.FindControl("ChinaPrice").Text.Trim());
 
             //合计计算
 			TextChangedSum((ZENLEREX.Win.UserControl.MyInputText) this.FindControl("SumFeeMoney"));
