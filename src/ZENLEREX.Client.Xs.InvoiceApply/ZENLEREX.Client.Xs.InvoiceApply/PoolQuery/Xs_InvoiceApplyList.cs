@@ -79,7 +79,7 @@ namespace ZENLEREX.Client.Xs
 			this.gridQuery1.Rows.Count = 2;
 			this.gridQuery1.Rows.DefaultSize = 18;
 			this.gridQuery1.Tree.Style = C1.Win.C1FlexGrid.TreeStyleFlags.None;
-			this.gridQuery1.DoubleClick += new System.EventHandler(this.gridBaseSetQuery_DoubleClick);
+			this.gridQuery1.DoubleClick += new System.EventHandler(this.gridQuery1_DoubleClick);
 			// 
 			// toolBarBase
 			// 
@@ -95,7 +95,7 @@ namespace ZENLEREX.Client.Xs
 																							this.ExitButton});
 			this.toolBarBase.Name = "toolBarBase";
 			this.toolBarBase.Size = new System.Drawing.Size(1176, 43);
-			this.toolBarBase.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.BaseSettoolBar_ButtonClick);
+			this.toolBarBase.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.toolBarBase_ButtonClick);
 			// 
 			// imageListBase
 			// 
@@ -273,12 +273,12 @@ namespace ZENLEREX.Client.Xs
 		{
 		
 		}
-		private void gridBaseSetQuery_DoubleClick(object sender, System.EventArgs e)
+		private void gridQuery1_DoubleClick(object sender, System.EventArgs e)
 		{
 			this.BrowseRowOperation(OperationStateEnumObj.ReadState,false);
 		
 		}
-		private void BaseSettoolBar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
+		private void toolBarBase_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
 		{
 			if(e.Button.Tag == null)
 				return;
